@@ -52,7 +52,7 @@ public static class MenuHost {
 	static void Show(AudioSource audio) {
 		Engine.Frame();
 		Console.WriteLine("painted: " + string.Join(", ", Engine.painted));
-		var music = audio.isPlaying && Engine.scene.Contains(audio.gameObject) ? audio.clip.name + (audio.loop ? " (loop)" : "") : "off";
+		var music = audio.isPlaying ? audio.clip.name + (audio.loop ? " (loop)" : "") : "off";
 		Console.WriteLine($"music: {music} | clicks: {audio.played.Count} | level: {Engine.level ?? "-"} | mode: {Global.CURRENT_MODE ?? "-"}");
 		audio.played.Clear();
 	}

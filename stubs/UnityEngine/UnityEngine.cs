@@ -233,6 +233,7 @@ namespace UnityEngine {
 			if (loading != null) {
 				level = loading;
 				loading = null;
+				scene.Where(o => !o.kept).SelectMany(o => o.components.OfType<AudioSource>()).ToList().ForEach(a => a.Stop());
 				scene.RemoveAll(o => !o.kept);
 				invokes.RemoveAll(i => !scene.Contains(i.target.gameObject));
 			}
