@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine;
  	
  /// <summary>
  /// Lives across scene loads; every Android call goes through the current activity, so the activity
