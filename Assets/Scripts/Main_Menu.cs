@@ -23,7 +23,7 @@ public class Main_Menu : MonoBehaviour {
 	bool quit =false;
 	bool mode = false;
 	bool help = false;
-	bool loding = false;
+	bool loading = false;
 	
 	public Texture quit_bg ;
 	public Texture fbg ;
@@ -38,7 +38,7 @@ public class Main_Menu : MonoBehaviour {
 	public AudioClip click_sound ;
 	
 	public GameObject ads;
-	public virtual void adsfun(){
+	public virtual void showBanner(){
 		ads.BroadcastMessage("OnShowBannerButtonClick", 1);	
 	}
 	public virtual void Start () {
@@ -51,7 +51,7 @@ public class Main_Menu : MonoBehaviour {
 		ads = GameObject.Find("Ads(Clone)").GetComponent("BaiduAdsScript").gameObject;
 		
 		// The banner request is delayed 1.5 seconds after Start rather than sent at once.
-		Invoke("adsfun",1.5f);
+		Invoke("showBanner",1.5f);
 		
 		loder.SetActive (false);
 		
@@ -70,7 +70,7 @@ public class Main_Menu : MonoBehaviour {
 		native_width = 1280;
 		native_height = 800;
 
-		loding = false ;
+		loading = false ;
 		
 	}
 	
@@ -97,7 +97,7 @@ public class Main_Menu : MonoBehaviour {
 			
 	}
 	
-	public virtual void loadl () {
+	public virtual void loadLevel () {
 		
 		Application.LoadLevel("Play_Game");
 	}
@@ -201,7 +201,7 @@ public class Main_Menu : MonoBehaviour {
 			
 			// After a mode is chosen the buttons are no longer drawn, so a second click cannot
 			// start another load.
-			if(loding) GUI.DrawTexture(new Rect(0, 0, native_width, native_height), plate);
+			if(loading) GUI.DrawTexture(new Rect(0, 0, native_width, native_height), plate);
 			else {
 			
 			GUI.DrawTexture(new Rect(native_width / 2 - plate.width / 2 - 40, native_height / 2 - plate.height / 2 - 40, plate.width + 80, plate.height + 105), plate);
@@ -212,12 +212,12 @@ public class Main_Menu : MonoBehaviour {
 					audio.PlayOneShot(click_sound);
 				
 				loder.SetActive (true);
-				loding = true ;
+				loading = true ;
 				
-				// Global.CURRENT_MODE has to be set before loadl so the next scene can read it.
+				// Global.CURRENT_MODE has to be set before loadLevel so the next scene can read it.
 				Global.CURRENT_MODE = "BeatTheClockMode";
 				
-				loadl();
+				loadLevel();
 				
 			}
 			
@@ -227,11 +227,11 @@ public class Main_Menu : MonoBehaviour {
 					audio.PlayOneShot(click_sound);
 				
 				loder.SetActive (true);
-				loding = true ;
+				loading = true ;
 				
 				Global.CURRENT_MODE = "FieldingMode";
 				
-				loadl();
+				loadLevel();
 			}
 			
 			if(GUI.Button(new Rect(native_width / 2 - 262, 505, 525, 140), string.Empty, btnRandomMode)){
@@ -240,11 +240,11 @@ public class Main_Menu : MonoBehaviour {
 					audio.PlayOneShot(click_sound);
 				
 				loder.SetActive (true);
-				loding = true ;
+				loading = true ;
 				
 				Global.CURRENT_MODE = "RunoutMode";
 				
-				loadl();
+				loadLevel();
 				}
 			
 			}
