@@ -109,7 +109,7 @@ public class Main_Menu : MonoBehaviour {
 		float scalex = Screen.width/native_width;
 		float scaley = Screen.height/native_height ;
 
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(scalex, scaley, 1));
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(scalex, scaley, 1));
 		
 		if (help) {
 		
